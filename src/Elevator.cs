@@ -1,0 +1,78 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Rises to endPos while a player with energy above limitor stands in the trigger. It sinks back to
+/// its Start height once isUsed is cleared.
+/// </summary>
+public class Elevator : MonoBehaviour
+{
+    private bool isUsed;
+    private bool isRaised;
+    public int limitor;
+
+    private float startPos;
+    public float endPos;
+    public float dur;
+     
+    private EnergyManager em;
+    void Start()
+    {
+        em = FindObjectOfType<EnergyManager>();
+        startPos = transform.position.y;
+    }
+    private void OnTriggerStay2D(Collider2D other)
+    {
+        int p = em.CheckEnergy(other.GetComponent<PlayerMovement>().playerID);
+        if (other.gameObject.tag == "Player" && p > limitor && isRaised == false)
+        {
+            isUsed = true;
+        }
+    }
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.gameObject.tag == "Player")
+        {
+            // Any player leaving clears isUsed, even if the other player is still inside.
+            isUsed = false;
+        }
+    }
+    void Update()
+    {
+        if (isUsed == true && isRaised == false)
+        {
+            // A new tween starts every frame until the position equals endPos exactly.
+            transform.DOMoveY(endPos, dur);
+            if (transform.position.y == endPos)
+            {
+                isRaised = true;
+            }
+        }
+        else if(isUsed == false)
+        {
+            if (transform.position.y != startPos)
+            {
+                transform.DOMoveY(startPos, dur);
+                if (transform.position.y == startPos)
+                {
+                    isRaised = false;
+                }
+            }
+        }
+    }
+    private void OnCollisionEnter2D(Collision2D other)
+    {
+        if (other.gameObject.tag == "Player")
+        {
+            // Parenting carries the player with the elevator. It is undone when contact ends.
+            other.transform.parent = gameObject.transform;
+        }
+    }
+    private void OnCollisionExit2D(Collision2D other)
+    {
+        if(other.gameObject.tag == "Player")
+        {
+            other.transform.parent = null;
+        }
+    }
+}
