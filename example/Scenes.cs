@@ -74,8 +74,8 @@ public static class Scenes
         Zone("Negative_Pad", 6).AddComponent<Negative_Pad>();
         Zone("Transfer_Pad", 9).AddComponent<Transfer_Pad>();
         Zone("Broken_Negative_Pad", 12).AddComponent<Broken_Negative_Pad>();
-        Engine.Set(Zone("Carpet_Pad", 15).AddComponent<Carpet_Pad>(), "energyManager", energy);
-        Engine.Set(Zone("Water_Object", 18).AddComponent<Water_Object>(), "energyManager", energy);
+        Engine.Set(Zone("Water_Object", 15).AddComponent<Water_Object>(), "energyManager", energy);
+        Engine.Set(Zone("Carpet_Pad", 18).AddComponent<Carpet_Pad>(), "energyManager", energy);
 
         // A solid body and a tall trigger zone that reaches the floor; the lightbulb lies below.
         GameObject crusherObject = Thing("Crusher", 22, 4, "Crusher");
@@ -99,7 +99,7 @@ public static class Scenes
         GameObject elevatorObject = Thing("Elevator", 27, 0);
         elevatorObject.AddComponent<SpriteRenderer>();
         Box(elevatorObject, 2, 0.4f, false);
-        Box(elevatorObject, 2, 6, true);
+        Box(elevatorObject, 1.6f, 6, true);
         Elevator elevator = elevatorObject.AddComponent<Elevator>();
         elevator.limitor = 3;
         elevator.endPos = 2;
@@ -158,11 +158,12 @@ public static class Scenes
         return thing;
     }
 
-    // A trigger zone standing on the row, 2 wide and tall enough for a player carried up.
+    // A trigger zone standing on the row, tall enough for a player carried up, and narrow enough
+    // that a player (1 wide) never touches two zones at once.
     static GameObject Zone(string name, float x)
     {
         GameObject zone = Thing(name, x, 0);
-        Box(zone, 2, 6, true);
+        Box(zone, 1.6f, 6, true);
         return zone;
     }
 
