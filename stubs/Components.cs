@@ -18,8 +18,14 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
-        float playingUntil = -1;
+        float playingUntil = -1, level = 1;
+
+        // Kept between 0 and 1, as in Unity.
+        public float volume
+        {
+            get => level;
+            set => level = Math.Clamp(value, 0, 1);
+        }
 
         public bool isPlaying => Time.time < playingUntil;
         public void Play() => PlayOneShot(clip);
