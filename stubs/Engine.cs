@@ -176,12 +176,12 @@ namespace UnityEngine
             foreach (MonoBehaviour script in starting) Send(script, "Start");
             started.AddRange(starting);
             foreach (MonoBehaviour script in started.ToList())
-                if (script.enabled && !script.gameObject.destroyed && script.gameObject.activeInHierarchy) Send(script, "Update");
+                if (script.enabled && script.gameObject.activeInHierarchy) Send(script, "Update");
 
             List<Routine> waiting = routines;
             routines = new List<Routine>();
             foreach (Routine r in waiting)
-                if (!r.owner.gameObject.destroyed && (r.frame == frameCount || Time.time < r.wakeAt || Advance(r))) routines.Add(r);
+                if (r.frame == frameCount || Time.time < r.wakeAt || Advance(r)) routines.Add(r);
 
             DG.Tweening.ShortcutExtensions.Step(Time.deltaTime);
             Contacts();
