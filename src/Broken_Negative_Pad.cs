@@ -22,9 +22,7 @@ public class Broken_Negative_Pad : MonoBehaviour
         if (other.gameObject.tag == "Player")
         {
             Players.Add(other.gameObject.transform);
-            // The flags go to the first player in the list, not necessarily the one entering. A
-            // second player on the pad gets nothing.
-            int id = Players[0].GetComponent<PlayerMovement>().playerID;
+            int id = other.gameObject.GetComponent<PlayerMovement>().playerID;
             energyManager.player_stats[id].receiving_open = true;
             energyManager.player_stats[id].receive_half = true;
         }

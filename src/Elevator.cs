@@ -23,8 +23,7 @@ public class Elevator : MonoBehaviour
     }
     private void OnTriggerStay2D(Collider2D other)
     {
-        int p = em.CheckEnergy(other.GetComponent<PlayerMovement>().playerID);
-        if (other.gameObject.tag == "Player" && p > limitor && isRaised == false)
+        if (other.gameObject.tag == "Player" && em.CheckEnergy(other.GetComponent<PlayerMovement>().playerID) > limitor && isRaised == false)
         {
             isUsed = true;
         }
@@ -41,8 +40,8 @@ public class Elevator : MonoBehaviour
     {
         if (isUsed == true && isRaised == false)
         {
-            // A new tween starts every frame until the position equals endPos exactly.
-            transform.DOMoveY(endPos, dur);
+            // One tween at a time: it lands exactly on endPos.
+            if (!DOTween.IsTweening(transform)) transform.DOMoveY(endPos, dur);
             if (transform.position.y == endPos)
             {
                 isRaised = true;
@@ -50,13 +49,13 @@ public class Elevator : MonoBehaviour
         }
         else if(isUsed == false)
         {
-            if (transform.position.y != startPos)
+            if (transform.position.y != startPos && !DOTween.IsTweening(transform))
             {
                 transform.DOMoveY(startPos, dur);
-                if (transform.position.y == startPos)
-                {
-                    isRaised = false;
-                }
+            }
+            if (transform.position.y == startPos)
+            {
+                isRaised = false;
             }
         }
     }

@@ -11,6 +11,8 @@ public class EnergyManager : MonoBehaviour
     GameObject[] Players;
     public PlayerStats[] player_stats;
     public int[] current_energies;
+    // Units sent to each player that have not arrived yet.
+    private int[] incoming = new int[2];
     
     // Start is called before the first frame update
     void Start()
@@ -53,7 +55,7 @@ public class EnergyManager : MonoBehaviour
                 AudioSource source = Players[_from_id].GetComponentInChildren<AudioSource>();
                 source.PlayOneShot((AudioClip)Resources.Load("SFX/CantTransfer_v1"));
                 return -1;
-            } else if(player_stats[_to_id].current_energy == player_stats[_to_id].max_energy){
+            } else if(player_stats[_to_id].current_energy + incoming[_to_id] == player_stats[_to_id].max_energy){
                 AudioSource source = Players[_from_id].GetComponentInChildren<AudioSource>();
                 source.PlayOneShot((AudioClip)Resources.Load("SFX/CantTransfer_v1"));
                 return 1;
@@ -63,9 +65,11 @@ public class EnergyManager : MonoBehaviour
                 if (player_stats[_to_id].receive_half)
                 {
                     // At half rate, the sender pays two units for one delivered and needs more
-                    // than 3. With 3 or less, no transfer starts, but 0 is still returned.
+                    // than 3. With 3 or less, no transfer starts and -1 is returned.
                     if(player_stats[_from_id].current_energy > 3) 
                         StartCoroutine(DelayedTransferHalf(_from_id,_to_id));
+                    else
+                        return -1;
                 } else
                 {
                     StartCoroutine(DelayedTransfer(_from_id, _to_id));
@@ -87,9 +91,11 @@ public class EnergyManager : MonoBehaviour
     {
         player_stats[_from_id].current_energy = player_stats[_from_id].current_energy - 1;
         player_stats[_from_id].sharing_flag = -1;
+        incoming[_to_id]++;
         AudioSource source1 = Players[_from_id].GetComponentInChildren<AudioSource>();
         source1.PlayOneShot((AudioClip)Resources.Load("SFX/InCharge_EnergyLoss_v1"));
         yield return new WaitForSeconds(0.21f);
+        incoming[_to_id]--;
         player_stats[_to_id].current_energy = player_stats[_to_id].current_energy + 1;
         player_stats[_from_id].sharing_flag = 1;
         AudioSource source2 = Players[_from_id].GetComponentInChildren<AudioSource>();
@@ -103,12 +109,14 @@ public class EnergyManager : MonoBehaviour
     {
         player_stats[_from_id].current_energy = player_stats[_from_id].current_energy - 1;
         player_stats[_from_id].sharing_flag = -1;
+        incoming[_to_id]++;
         AudioSource source1 = Players[_from_id].GetComponentInChildren<AudioSource>();
         source1.PlayOneShot((AudioClip)Resources.Load("SFX/InCharge_EnergyLoss_v1"));
         yield return new WaitForSeconds(0.21f);
         player_stats[_from_id].current_energy = player_stats[_from_id].current_energy - 1;
         source1.PlayOneShot((AudioClip)Resources.Load("SFX/InCharge_EnergyLoss_v1"));
         yield return new WaitForSeconds(0.21f);
+        incoming[_to_id]--;
         player_stats[_to_id].current_energy = player_stats[_to_id].current_energy + 1;
         player_stats[_from_id].sharing_flag = 1;
         AudioSource source2 = Players[_from_id].GetComponentInChildren<AudioSource>();
@@ -126,7 +134,7 @@ public class EnergyManager : MonoBehaviour
     /// </summary>
     public int AddEnergy(int _to_id)
     {
-        if(player_stats[_to_id].current_energy == player_stats[_to_id].max_energy)
+        if(player_stats[_to_id].current_energy + incoming[_to_id] == player_stats[_to_id].max_energy)
         {
             return 1;
         }
@@ -145,8 +153,7 @@ public class EnergyManager : MonoBehaviour
         yield return new WaitForSeconds(0.21f);
     }
     /// <summary>
-    /// Returns -1 when empty and 0 when a unit is taken. At full energy it returns -2 and takes
-    /// nothing.
+    /// Returns -1 when empty and 0 when a unit is taken.
     /// </summary>
     public int ReduceEnergy(int _from_id)
     {
@@ -154,7 +161,7 @@ public class EnergyManager : MonoBehaviour
         {
             return -1;
         }
-        if (player_stats[_from_id].current_energy < player_stats[_from_id].max_energy)
+        if (player_stats[_from_id].current_energy <= player_stats[_from_id].max_energy)
         {
             StartCoroutine(DelayedReduce(_from_id));
             Debug.Log("Player " + player_stats[_from_id].current_energy);

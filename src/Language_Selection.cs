@@ -58,12 +58,13 @@ public class Language_Selection : MonoBehaviour
 
 	private void DropdownValueChanged()
     {
-		// Get the value from the dropdown-list and use it as the index into the translations.
-		// Index 0 is mapped to index 1.
+		// Get the value from the dropdown-list, before ClearOptions resets it, set it back, and use
+		// it as the index into the translations. Index 0 is mapped to index 1.
+		int index_number = language_dropdown.value;
 		ResetLanguageList();
 		ExtractLanguage();
 		SetLanguageOptions();
-		int index_number = language_dropdown.value;
+		language_dropdown.SetValueWithoutNotify(index_number);
 		index_number = (index_number == 0) ? 1 : index_number;
 		// Each translation needs at least two comma-separated words, or indexing [1] throws.
 		string[] list_of_translated_words = translated_list[index_number].ToString().Split(',');

@@ -39,8 +39,8 @@ public class Moving_Platforms : MonoBehaviour
             }
             else
             {
-                // A new tween starts every frame of this half.
-                transform.DOMove(end_position, total_move_time);
+                // One tween at a time: it lands on end as this half ends.
+                if (!DOTween.IsTweening(transform)) transform.DOMove(end_position, total_move_time);
                 
             }
 
@@ -57,8 +57,8 @@ public class Moving_Platforms : MonoBehaviour
             }
         }
         else if (isMoving == true) {
-            // was told to move
-            transform.DOMove(end_position, total_move_time);
+            // was told to move, one tween at a time
+            if (!DOTween.IsTweening(transform)) transform.DOMove(end_position, total_move_time);
             audioSource.volume = 0.5f;
             
             // Vector2 == compares approximately. Movement stops and the sound mutes only on

@@ -19,9 +19,7 @@ public class Positive_Pad : MonoBehaviour
         if (other.gameObject.tag == "Player")
         {
             Players.Add(other.gameObject.transform);
-            // Only the first listed player is flagged. A second player entering re-flags the first
-            // one, not itself.
-            int id = Players[0].GetComponent<PlayerMovement>().playerID;
+            int id = other.gameObject.GetComponent<PlayerMovement>().playerID;
            
             energyManager.player_stats[id].sending_open = true;
         }

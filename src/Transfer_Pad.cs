@@ -19,8 +19,7 @@ public class Transfer_Pad : MonoBehaviour
         if (other.gameObject.tag == "Player")
         {
             Players.Add(other.gameObject.transform);
-            // Only the first listed player is flagged; a second player entering gets nothing.
-            int id = Players[0].GetComponent<PlayerMovement>().playerID;
+            int id = other.gameObject.GetComponent<PlayerMovement>().playerID;
             energyManager.player_stats[id].sending_open = true;
             energyManager.player_stats[id].receiving_open = true;
         }

@@ -32,11 +32,9 @@ public class actMovingPlat : MonoBehaviour
     {
         if (act == ActivationType.TriggerEnter)
         {
-            // The energy lookup runs before the tag test, so every collider reaching this trigger
-            // must carry PlayerMovement.
-            int p = em.CheckEnergy(other.GetComponent<PlayerMovement>().playerID);
             if (other.gameObject.tag == "Player" && platform.isMoving == false)
             {
+                int p = em.CheckEnergy(other.GetComponent<PlayerMovement>().playerID);
                 // Strictly greater: with limitor 2, a player needs at least 3 energy.
                 if (p > limitor)
                 {
@@ -50,9 +48,9 @@ public class actMovingPlat : MonoBehaviour
     {
         if (act == ActivationType.TriggerStay)
         {
-            int p = em.CheckEnergy(other.GetComponent<PlayerMovement>().playerID);
             if (other.gameObject.tag == "Player" && platform.isMoving == false)
             {
+                int p = em.CheckEnergy(other.GetComponent<PlayerMovement>().playerID);
                 if (p > limitor)
                 {
                     ActivatePlat();
@@ -64,9 +62,9 @@ public class actMovingPlat : MonoBehaviour
     {
         if (act == ActivationType.TriggerExit)
         {
-            int p = em.CheckEnergy(other.GetComponent<PlayerMovement>().playerID);
             if (other.gameObject.tag == "Player" && platform.isMoving == false)
             {
+                int p = em.CheckEnergy(other.GetComponent<PlayerMovement>().playerID);
                 if (p > limitor)
                 {
                     ActivatePlat();

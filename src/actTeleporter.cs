@@ -20,8 +20,8 @@ public class actTeleporter : MonoBehaviour
         int p = em.CheckEnergy(other.GetComponent<PlayerMovement>().playerID);
         if (p > limitor)
         {
+            if (portal.isActive == false) source.PlayOneShot((AudioClip)Resources.Load("SFX/Activator_On_v1"));
             portal.isActive = true;
-            source.PlayOneShot((AudioClip)Resources.Load("SFX/Activator_On_v1"));
         }
     }
     private void OnTriggerExit2D(Collider2D other)

@@ -1,7 +1,6 @@
-// Stand-in for DOTween (DG.Tweening): the two transform shortcuts the scripts call. Not DOTween.
-// A tween moves linearly from the value at the call and lands exactly on its end after its
-// duration. A call toward the end that a running tween on that transform already heads for
-// leaves that tween alone (the scripts call again every frame); another end replaces it.
+// Stand-in for DOTween (DG.Tweening): the two transform shortcuts and IsTweening that the scripts
+// call. Not DOTween. Each call starts a tween that moves linearly from the value at the call and
+// lands exactly on its end after its duration. Running tweens update in the order they started.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +10,7 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        class Tween
+        internal class Tween
         {
             public Transform target;
             public Vector3 from, to;
@@ -19,18 +18,13 @@ namespace DG.Tweening
             public float duration, elapsed;
         }
 
-        static readonly List<Tween> tweens = new List<Tween>();
+        internal static readonly List<Tween> tweens = new List<Tween>();
 
         public static void DOMove(this Transform target, Vector3 endValue, float duration) => Begin(target, endValue, duration, false);
         public static void DOMoveY(this Transform target, float endValue, float duration) => Begin(target, new Vector3(0, endValue), duration, true);
 
-        static void Begin(Transform target, Vector3 end, float duration, bool onlyY)
-        {
-            Tween running = tweens.Find(t => t.target == target);
-            if (running != null && running.onlyY == onlyY && (onlyY ? running.to.y == end.y : running.to.Equals(end))) return;
-            tweens.Remove(running);
+        static void Begin(Transform target, Vector3 end, float duration, bool onlyY) =>
             tweens.Add(new Tween { target = target, from = target.position, to = end, onlyY = onlyY, duration = duration });
-        }
 
         internal static void Step(float deltaTime)
         {
@@ -46,5 +40,10 @@ namespace DG.Tweening
                 if (done) tweens.Remove(t);
             }
         }
+    }
+
+    public static class DOTween
+    {
+        public static bool IsTweening(object targetOrId) => ShortcutExtensions.tweens.Exists(t => t.target == targetOrId);
     }
 }

@@ -39,8 +39,13 @@ namespace UnityEngine.UI
             }
         }
 
+        public void SetValueWithoutNotify(int input) => chosen = input;
         public void AddOptions(List<string> entries) => options.AddRange(entries);
-        public void ClearOptions() => options.Clear();
+        public void ClearOptions()
+        {
+            options.Clear();
+            chosen = 0;
+        }
     }
 }
 

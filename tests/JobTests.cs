@@ -62,7 +62,10 @@ public class JobTests
     [Fact]
     public void Transfer_moves_one_unit_between_the_pads_with_its_sounds()
     {
-        OntoPads();
+        // Player 1 is second onto the Positive pad and stays when player 0 leaves for the Negative.
+        Walk(0, 3);
+        Walk(1, 3);
+        Walk(0, 6);
         Press(1, "Transfer");
         Assert.Equal(2, Stats(1).current_energy);
         Assert.Equal(3, Stats(0).current_energy);
@@ -70,6 +73,18 @@ public class JobTests
         Assert.Equal(4, Stats(0).current_energy);
         Assert.Equal(1, Count("Player1 plays InCharge_EnergyLoss_v1"));
         Assert.Equal(1, Count("Player1 plays InCharge_EnergyReceive_v1"));
+        // Player 1 is second onto the Negative pad and stays when player 0 leaves for the Positive.
+        Walk(1, 6);
+        Walk(0, 3);
+        Press(0, "Transfer");
+        Do("run 12");
+        Assert.Equal(new[] { 3, 3 }, new[] { Stats(0).current_energy, Stats(1).current_energy });
+        // Both on the Transfer pad: the second one there sends.
+        Walk(0, 9);
+        Walk(1, 9);
+        Press(1, "Transfer");
+        Do("run 12");
+        Assert.Equal(new[] { 4, 2 }, new[] { Stats(0).current_energy, Stats(1).current_energy });
     }
 
     [Fact]
@@ -78,8 +93,10 @@ public class JobTests
         Walk(0, 3);
         Walk(1, 6);
         Press(0, "Transfer");
-        Walk(1, 9);
+        // Player 0 is second onto the Broken pad and stays when player 1 leaves for the Transfer pad.
+        Walk(1, 12);
         Walk(0, 12);
+        Walk(1, 9);
         Press(1, "Transfer");
         Do("run 25");
         Assert.Equal(2, Stats(1).current_energy);
@@ -140,6 +157,9 @@ public class JobTests
         Walk(0, 30);
         Do("run 60");
         Assert.Equal(0, At("Elevator").position.y);
+        Walk(0, 27);
+        Do("run 60");
+        Assert.Equal(2, At("Elevator").position.y);
     }
 
     [Fact]
@@ -160,6 +180,7 @@ public class JobTests
         float[] shuttle = Enumerable.Range(0, 300).Select(_ => { Do("run 1"); return At("Shuttle").position.x; }).ToArray();
         Assert.Contains(49f, shuttle);
         Assert.True(Array.LastIndexOf(shuttle, 45f) > Array.IndexOf(shuttle, 49f));
+        Assert.True(shuttle.Count(x => x == 45f) > 90);
     }
 
     [Fact]
@@ -170,6 +191,7 @@ public class JobTests
         Stats(0).current_energy = 6;
         Walk(0, 53);
         Assert.True(portal.isActive);
+        Assert.Equal(1, Count("Teleporter_Activator plays Activator_On_v1"));
         Walk(1, 57);
         Assert.InRange(At("Player1").position.x, 62, 64);
         Walk(0, 50);
@@ -214,7 +236,9 @@ public class JobTests
         Do("run 100");
         AudioSource[] music = At("Music").GetComponent<MusicManager>().sources;
         Assert.Equal(1, music[0].volume);
-        Assert.InRange(music[1].volume, 2 / 7f - 0.011f, 0.5f);
+        Assert.InRange(music[1].volume, 0.97f, 0.99f);
+        Do("run 3700");
+        Assert.InRange(music[1].volume, 2 / 7f - 0.011f, 2 / 7f);
     }
 
     [Fact]
@@ -238,6 +262,7 @@ public class JobTests
         Engine.Open(0);
         Assert.Equal(new[] { "English", "Deutsch", "Francais", "Espanol" }, At("Language").GetComponent<Dropdown>().options);
         Do("choose Language 2");
+        Assert.Equal(2, At("Language").GetComponent<Dropdown>().value);
         Assert.Equal("Bienvenue", At("Welcome_Text").GetComponent<Text>().text);
         Assert.Equal("Jouer", At("Play_Text").GetComponent<Text>().text);
     }
@@ -259,8 +284,13 @@ public class JobTests
         Stats(1).current_energy = 3;
         Stats(0).current_energy = 7;
         Assert.Equal(1, Energy.TransferEnergy(1, 0));
-        Assert.Equal(2, Count("Player1 plays CantTransfer_v1"));
-        Assert.Equal(new[] { 7, 3 }, new[] { Stats(0).current_energy, Stats(1).current_energy });
+        // A unit on its way counts toward the receiver's maximum.
+        Stats(0).current_energy = 6;
+        Assert.Equal(0, Energy.TransferEnergy(1, 0));
+        Assert.Equal(1, Energy.TransferEnergy(1, 0));
+        Do("run 12");
+        Assert.Equal(3, Count("Player1 plays CantTransfer_v1"));
+        Assert.Equal(new[] { 7, 2 }, new[] { Stats(0).current_energy, Stats(1).current_energy });
     }
 
     [Fact]
@@ -268,11 +298,11 @@ public class JobTests
     {
         Stats(0).current_energy = 7;
         Assert.Equal(1, Energy.AddEnergy(0));
-        Assert.Equal(-2, Energy.ReduceEnergy(0));
+        Assert.Equal(0, Energy.ReduceEnergy(0));
         Stats(1).current_energy = 0;
         Assert.Equal(-1, Energy.ReduceEnergy(1));
         Do("run 15");
-        Assert.Equal(new[] { 7, 0 }, new[] { Stats(0).current_energy, Stats(1).current_energy });
+        Assert.Equal(new[] { 6, 0 }, new[] { Stats(0).current_energy, Stats(1).current_energy });
     }
 
     [Fact]
@@ -281,7 +311,7 @@ public class JobTests
         Stats(0).sending_open = true;
         Stats(1).receiving_open = true;
         Stats(1).receive_half = true;
-        Assert.Equal(0, Energy.TransferEnergy(0, 1));
+        Assert.Equal(-1, Energy.TransferEnergy(0, 1));
         Do("run 30");
         Assert.Equal(new[] { 3, 3 }, new[] { Stats(0).current_energy, Stats(1).current_energy });
     }
