@@ -17,7 +17,7 @@ public class Moving_Platforms : MonoBehaviour
     private AudioSource audioSource;
 
     float start_time;
-    private int my_int = 1;
+    private int direction = 1;
     [SerializeField]
     public float total_move_time = 2.0f;
     void Start()
@@ -31,9 +31,9 @@ public class Moving_Platforms : MonoBehaviour
         {
             // check which position the platform is at, and move it
 
-            if (my_int < 0)
+            if (direction < 0)
             {
-                // In infinite mode, a negative my_int snaps the platform back to start for that
+                // In infinite mode, a negative direction snaps the platform back to start for that
                 // half-period. A positive one tweens toward end.
                 transform.position = start_position;
             }
@@ -45,14 +45,14 @@ public class Moving_Platforms : MonoBehaviour
             }
 
             // check how much time has passed
-            var percent = Time.time - start_time;
+            var elapsed = Time.time - start_time;
 
 
             // Each half lasts total_move_time: with 2 s, the direction flips every 2 s.
-            if (percent > total_move_time)
+            if (elapsed > total_move_time)
             {
                 // time to flip the sign
-                my_int = my_int * -1;
+                direction = direction * -1;
                 start_time = Time.time;
             }
         }
