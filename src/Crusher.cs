@@ -35,7 +35,7 @@ public class Crusher : MonoBehaviour
             // Inclusive here, unlike the strict comparison the other activators use.
             if (p >= limitor)
             {
-                StartCoroutine(crushShit(coll.gameObject));
+                StartCoroutine(Crush(coll.gameObject));
                 coll.GetComponent<PlayerMovement>().lockMovement(true);
             }
         }
@@ -52,7 +52,7 @@ public class Crusher : MonoBehaviour
             }
         }
     }
-    private IEnumerator crushShit(GameObject player)
+    private IEnumerator Crush(GameObject player)
     {
         transform.DOMoveY(endPos, dur);
         audioSource.clip = moveSound;
