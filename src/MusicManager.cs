@@ -46,7 +46,7 @@ public class MusicManager : MonoBehaviour
 
     IEnumerator FadeIn(AudioSource source, PlayerStats stats, int i)
     {
-        while (source.volume < (float)stats.current_energy / (float)stats.max_energy)
+        while (source.volume < (float)stats.current_energy / stats.max_energy)
         {
             // Volume moves 0.01 per second, so a full fade from 0 to 1 takes about 100 seconds.
             source.volume += 0.01f;
@@ -57,7 +57,7 @@ public class MusicManager : MonoBehaviour
 
     IEnumerator FadeOut(AudioSource source, PlayerStats stats, int i)
     {
-        while (source.volume > (float)stats.current_energy / (float)stats.max_energy)
+        while (source.volume > (float)stats.current_energy / stats.max_energy)
         {
             source.volume -= 0.01f;
             yield return new WaitForSeconds(1f);
