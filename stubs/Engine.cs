@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): its object model and its frame loop, with only the
 // members the game's scripts and the example host call. It is not Unity; one Frame() call runs one
-// frame of fixed length, as design.md says.
+// frame of fixed length.
 using System;
 using System.Collections;
 using System.Collections.Generic;

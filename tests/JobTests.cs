@@ -10,7 +10,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job (design.md), through the example's scenes and commands, then the error paths.
+/// One test a job, through the example's scenes and commands, then the error paths.
 /// </summary>
 public class JobTests
 {
